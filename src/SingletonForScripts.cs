@@ -1,0 +1,27 @@
+using UnityEngine;
+
+/// <summary>
+/// Instance is the scene's T; where the scene has none, a new object with T is made and kept
+/// across scenes.
+/// </summary>
+public class SingletonForScripts<T> : MonoBehaviour where T : MonoBehaviour
+{
+	static T instance;
+
+	public static T Instance
+	{
+		get
+		{
+			if (!instance)
+			{
+				instance = FindObjectOfType<T> ();
+			}
+			if (!instance)
+			{
+				instance = new GameObject (typeof(T).Name).AddComponent<T> ();
+				DontDestroyOnLoad (instance.gameObject);
+			}
+			return instance;
+		}
+	}
+}
