@@ -396,6 +396,7 @@ public class Charactor : Animal
 	{
 		if (IsDeath)
 			return;
+		Update_IncreaseHelath ();
 	}
 
 	float HealthStartTime = 0;
