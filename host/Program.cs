@@ -22,7 +22,14 @@ static class Program
             string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
             if (words.Length == 0 || words[0].StartsWith("#")) continue;
             Console.WriteLine("> " + string.Join(" ", words));
-            Run(words[0], words.Skip(1).ToArray());
+            try
+            {
+                Run(words[0], words.Skip(1).ToArray());
+            }
+            catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException || e is InvalidCastException)
+            {
+                Console.WriteLine("bad command: " + e.Message);
+            }
             Engine.Run(Engine.FrameTime);
         }
     }

@@ -14,6 +14,14 @@ public static class UserCareerPrefs
 	public static bool Player3;
 	public static int SelectedPlayerID;
 
+	/// <summary>
+	/// What is saved is read before the first use.
+	/// </summary>
+	static UserCareerPrefs ()
+	{
+		Load ();
+	}
+
 	public static void Load ()
 	{
 		IsFirstTime = !PlayerPrefs.HasKey ("Gems");

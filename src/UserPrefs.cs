@@ -22,6 +22,14 @@ public static class UserPrefs
 	public static bool PowerAttack;
 	public static bool ElectricAttack;
 
+	/// <summary>
+	/// What is saved is read before the first use.
+	/// </summary>
+	static UserPrefs ()
+	{
+		Load ();
+	}
+
 	public static void Load ()
 	{
 		isBlood = GetBool ("isBlood");
