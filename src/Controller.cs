@@ -70,6 +70,7 @@ public class Controller : Animal
 		case "JoinClan":
 			if (reach.Enemy && reach.Enemy.CompareTag ("JoinClan")) {
 				reach.Enemy.JoinClan ();
+				UIReferenceManager.Instance.HideButton ("JoinClan");
 			}
 			break;
 		case "PowerAttack":
