@@ -58,7 +58,7 @@ public class LevelSystemManager : MonoBehaviour
 		new Level (LevelType.ChaseSquirrel, 1),
 		new Level (LevelType.ChaseRabbit, 1),
 		new Level (LevelType.Fightkitten, 1),
-		new Level (LevelType.FindBag, 1),
+		new Level (LevelType.FindBag, 2),
 		new Level (LevelType.chaseMouseAndDrinkMilk, 1, 1),
 		new Level (LevelType.ChaseRabbitAndDrinkWater, 1, 1),
 		new Level (LevelType.FightStreetCatEatMeat, 1, 1),

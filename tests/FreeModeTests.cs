@@ -205,6 +205,7 @@ public class FreeModeTests : GameTest
         Hud.onButtonPress("JoinClan");
         Run(0.1f);
         Assert.False(dog);
+        Assert.False(Button("JoinClan").activeSelf);
         Assert.True(GameObject.FindWithTag("PlayerPartner").GetComponent<Controller>().isFemale);
         Restart();
         Assert.Matches(@"^PetDog\d+\|\w+\|F\|", (string)UserPrefs.PlayerRecord["2"]);
