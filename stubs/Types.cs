@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine (UnityEngine): value types, time, input, assets, saved
-// preferences and the plain components (camera, animator, physics, sound) that the scripts touch.
+// preferences, the quality level and the plain components (camera, animator, physics, sound) that
+// the scripts touch.
 // Nothing is drawn, moved by physics or played aloud.
 using System;
 using System.Collections.Generic;

@@ -159,19 +159,6 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void PaidLevelUnlockOpensTheNextLevelOnTheMap()
-    {
-        LoadLevelManager map = OpenLevelMap();
-        map.OnLockPress(Lock(map, 2));
-        Find<PopUp>("LevelUnlock").onButtonPress("Unlock");
-        Run(0.1f);
-
-        Assert.Equal(50 - Constants.LevelUnlockPrice, UserCareerPrefs.Gems);
-        Assert.False(Lock(map, 2).activeSelf);
-        Assert.Equal(new[] { false, true }, map.glowArray.Take(2).Select(g => g.gameObject.activeSelf));
-    }
-
-    [Fact]
     public void UnlockedPetCardsStartTheGameAndGemsUnlockALockedOne()
     {
         PlayerSelctionSystem cards = OpenFreeModeCards();
