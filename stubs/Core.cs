@@ -39,11 +39,6 @@ namespace UnityEngine
             return base.GetHashCode();
         }
 
-        public override string ToString()
-        {
-            return name + " (" + GetType().FullName + ")";
-        }
-
         public static Object Instantiate(Object original)
         {
             return Engine.Instantiate(original, null, Quaternion.identity);
