@@ -18,10 +18,7 @@ public abstract class GameTest : IDisposable
     protected GameTest()
     {
         Environment.SetEnvironmentVariable("UNITY_PLAYERPREFS_DIR", prefs);
-        Engine.Reset();
-        GameAssets.Register();
-        UserPrefs.Load();
-        UserCareerPrefs.Load();
+        Restart();
     }
 
     public virtual void Dispose()
