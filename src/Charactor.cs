@@ -166,7 +166,7 @@ public class Charactor : Animal
 
 					    if( (int)SingletonForScripts<GameManager>.Instance.CurrentModeSelected==0)
 				        {
-					         levelManager.IncreaseInXp (Constants.XpKillAnimal);
+					         if (levelManager) levelManager.IncreaseInXp (Constants.XpKillAnimal);
 							QuestKillDataSend ();
 				        }
 
@@ -311,7 +311,7 @@ public class Charactor : Animal
 		PlaySound ();
 		Start_Helath ();
 		setHealth(getHealth() - damageAmount);
-		levelManager.IncreaseInXp (UnityEngine.Random.Range(3,7));
+		if (levelManager) levelManager.IncreaseInXp (UnityEngine.Random.Range(3,7));
 
 		if (HealthSystem)  
 		{
@@ -327,7 +327,7 @@ public class Charactor : Animal
 
 			} else if(!IsDeath){
 				IsDeath = true;
-				levelManager.IncreaseInXp (Constants.XpKillAnimal);
+				if (levelManager) levelManager.IncreaseInXp (Constants.XpKillAnimal);
 				QuestKillDataSend ();
 				// Schedules a replacement 4 s after death.
 				Invoke ("initNewAndDestroyOld", 4f);
@@ -459,9 +459,8 @@ public class Charactor : Animal
 			GameObject tempPartnerWolf=(GameObject)Instantiate(Resources.Load("WolfPrefabsRagdoll/WolfMalePartner"),transform.position,transform.rotation);
 			tempPartnerWolf.GetComponent<Controller> ().Name = Constants.Lion_Names [randomName];
 			tempPartnerWolf.gameObject.name = Constants.Lion_Names [randomName];
-			// The data key is the creature's name plus 1..14, so two partners from the same name
-			// can share a key.
-			tempPartnerWolf.GetComponent<Controller> ().DataKey=gameObject.name+Random.Range(1,15);
+			// The data key is the creature's name plus a new Guid, so no two partners share a key.
+			tempPartnerWolf.GetComponent<Controller> ().DataKey=gameObject.name+System.Guid.NewGuid();
 			tempPartnerWolf.GetComponent<Controller> ().SaveData();
 		} 
 		else if (GetComponent<Controller> ().isFemale) 
@@ -469,7 +468,7 @@ public class Charactor : Animal
 			GameObject tempPartnerWolf=(GameObject)Instantiate(Resources.Load("WolfPrefabsRagdoll/WolfFemalePartner"),transform.position,transform.rotation);
 			tempPartnerWolf.GetComponent<Controller> ().Name = Constants.Lion_Names [randomName];
 			tempPartnerWolf.gameObject.name = Constants.Lion_Names [randomName];
-			tempPartnerWolf.GetComponent<Controller> ().DataKey=gameObject.name+Random.Range(1,15);
+			tempPartnerWolf.GetComponent<Controller> ().DataKey=gameObject.name+System.Guid.NewGuid();
 			tempPartnerWolf.GetComponent<Controller> ().SaveData();
 
 		}

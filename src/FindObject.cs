@@ -21,8 +21,7 @@ public class FindObject : MonoBehaviour
 	{
 		if(other.gameObject.CompareTag("Player"))
 		{
-			// The tutorial grab callout shows only on career level 0, while OnTriggerExit hides
-			// callouts on level 1.
+			// The tutorial grab callout shows only on career level 0, and OnTriggerExit hides it there.
 			if (GameManager.Instance.CurrentModeSelected == GameManager.GameMode.CareerMode && GameManager.Instance.CurrentCareerLevel == 0) {
 				GameObject.Find ("TutorialOverlay").transform.GetChild (0).gameObject.SetActive (true);
 				GameObject.FindWithTag ("TutorialManager").GetComponent<TutorialManager> ().ShowCallOutForGrab ();
@@ -50,7 +49,7 @@ public class FindObject : MonoBehaviour
 		if(other.gameObject.CompareTag("Player")) 
 		{
 			// hide callout
-			if (GameManager.Instance.CurrentModeSelected == GameManager.GameMode.CareerMode && GameManager.Instance.CurrentCareerLevel == 1) {
+			if (GameManager.Instance.CurrentModeSelected == GameManager.GameMode.CareerMode && GameManager.Instance.CurrentCareerLevel == 0) {
 				if (GameObject.FindWithTag ("TutorialManager")) {
 					GameObject.FindWithTag ("TutorialManager").GetComponent<TutorialManager> ().HideCallOut ();
 				}

@@ -259,7 +259,7 @@ public class MainMenu : MonoBehaviour
     public void OnButtonPress(string ButtonID)
     {
         // ResetAll hides the panels and resets the button sprites first, so only the chosen panel
-        // stays open. Customization, Store and Pride are not hidden by it.
+        // stays open.
         ResetAll();
         SingletonForScripts<SoundManager>.Instance.playGameEffectSound("Click");
         switch(ButtonID)
@@ -363,5 +363,12 @@ public class MainMenu : MonoBehaviour
         Map.SetActive(false);
         Setting.SetActive(false);
         Info.SetActive(false);
+        if (Customization.activeSelf && GameObject.FindWithTag("Player").transform.FindChild("ColorCamera"))
+        {
+            GameObject.FindWithTag("Player").transform.FindChild("ColorCamera").gameObject.SetActive(false);
+        }
+        Customization.SetActive(false);
+        Store.SetActive(false);
+        Pride.SetActive(false);
     }
 }

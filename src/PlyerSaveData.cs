@@ -155,9 +155,8 @@ public class PlyerSaveData : MonoBehaviour
         {
 
 
-            // Contains matches substrings, so an ID such as "X1" also matches a stored "X12" and
-            // overwrites that record.
-            if (PlayerRecord[string.Empty + (i + 1)] != null && PlayerRecord[string.Empty + (i + 1)].ToString().Split('|')[0].Contains(ID))
+            // Only the whole ID matches, so "X1" leaves a stored "X12" alone.
+            if (PlayerRecord[string.Empty + (i + 1)] != null && PlayerRecord[string.Empty + (i + 1)].ToString().Split('|')[0] == ID)
             {
 
 

@@ -176,9 +176,9 @@ public class QuestManager:SingletonForScripts<QuestManager> {
 		tempToSave +="+";
 		foreach ( Task Temp in TaskObj)
 		{
-			// Every Task is written as "Find" here, and Bag or Bones tasks again as "Attack"
-			// below, so each of those is read back twice.
-			tempToSave += "Find," +Temp.Number + "," + Temp.Name + "," + Temp.isQuestCompleted+"," + Temp.Prize+"," + Temp.Detail+"|";
+			// Bag and Bones tasks are written as "Attack" below, the others as "Find" here.
+			if (!Temp.Name.Contains("Bag") && !Temp.Name.Contains("Bones"))
+				tempToSave += "Find," +Temp.Number + "," + Temp.Name + "," + Temp.isQuestCompleted+"," + Temp.Prize+"," + Temp.Detail+"|";
 		}
 
 		tempToSave +="+";

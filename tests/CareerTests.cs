@@ -151,12 +151,18 @@ public class CareerTests : PlayTest
     }
 
     [Fact]
-    public void DigTargetShowsTheGrabCallOutOnLevelZero()
+    public void DigTargetShowsTheGrabCallOutOnLevelZeroAndLeavingItEndsTheTutorial()
     {
         Career(0);
         Assert.NotNull(Find("StartCallOut"));
-        Engine.Enter(Player, All("FishBowl")[0]);
+        GameObject bowl = All("FishBowl")[0];
+        Engine.Enter(Player, bowl);
         Assert.NotNull(Find("GrabCallOut"));
+        Assert.Null(Find("StartCallOut"));
+        Engine.Exit(Player, bowl);
+        Assert.Null(Find("GrabCallOut"));
+        Restart();
+        Career(0);
         Assert.Null(Find("StartCallOut"));
     }
 
@@ -171,20 +177,5 @@ public class CareerTests : PlayTest
         Use(All("Meat")[1], "Eat");
         Assert.NotNull(Find("LevelComplete"));
         Assert.Equal(23, UserCareerPrefs.CurrentGameLevel);
-    }
-
-    [Fact]
-    public void TutorialEndsOnLevelOneAndStaysFinished()
-    {
-        Career(1);
-        Assert.NotNull(Find("StartCallOut"));
-        GameObject bowl = All("FishBowl")[0];
-        Engine.Enter(Player, bowl);
-        Assert.Null(Find("GrabCallOut"));
-        Engine.Exit(Player, bowl);
-        Assert.Null(Find("StartCallOut"));
-        Restart();
-        Career(1);
-        Assert.Null(Find("StartCallOut"));
     }
 }

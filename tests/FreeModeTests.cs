@@ -64,9 +64,9 @@ public class FreeModeTests : GameTest
         Assert.Matches(@"^Alpha([1-9]|1[0-4])\|Alpha\|M\|\(350\.0, 0\.0, 250\.0\)\|$", record);
         PlyerSaveData save = Find<PlyerSaveData>("LevelManager");
         save.SaveUnit(record.Split('|')[0], "Alpha", "M", new Vector3(10, 0, 20), "");
-        save.SaveUnit("Rex3", "Rex", "M", new Vector3(1, 0, 2), "");
+        save.SaveUnit("Rex13", "Rex", "M", new Vector3(1, 0, 2), "");
         save.SaveUnit("Luna4", "Luna", "F", new Vector3(3, 0, 4), "");
-        save.SaveUnit("Max5", "Max", "M", new Vector3(5, 0, 6), "");
+        save.SaveUnit("Rex1", "Max", "M", new Vector3(5, 0, 6), "");
         Assert.Equal(4, UserPrefs.PlayerRecord.Count);
 
         Restart();
@@ -139,6 +139,14 @@ public class FreeModeTests : GameTest
         Vector3 offset = fresh.transform.position - GameObject.Find("ChickenArea").transform.position;
         Assert.InRange(offset.x, -20, 19);
         Assert.InRange(offset.z, -40, 39);
+
+        // Hit before it has looked up the level manager, the copy still dies.
+        Engine.Enter(Player, fresh);
+        for (int i = 0; i < 6; i++)
+        {
+            Hud.onButtonPress("PowerAttack");
+        }
+        Assert.True(fresh.GetComponent<Charactor>().IsDeath);
     }
 
     [Fact]
@@ -207,8 +215,16 @@ public class FreeModeTests : GameTest
         Assert.False(dog);
         Assert.False(Button("JoinClan").activeSelf);
         Assert.True(GameObject.FindWithTag("PlayerPartner").GetComponent<Controller>().isFemale);
+        // Respawned copies keep the name: fifteen more that join are fifteen more records.
+        for (int i = 0; i < 15; i++)
+        {
+            GameObject copy = (GameObject)Object.Instantiate(Resources.Load("WolfPrefabsRagdoll/PetDog"));
+            copy.name = "PetDog";
+            copy.GetComponent<Charactor>().JoinClan();
+        }
         Restart();
-        Assert.Matches(@"^PetDog\d+\|\w+\|F\|", (string)UserPrefs.PlayerRecord["2"]);
+        Assert.Equal(17, UserPrefs.PlayerRecord.Count);
+        Assert.Matches(@"^PetDog[0-9a-f-]+\|\w+\|F\|", (string)UserPrefs.PlayerRecord["2"]);
         Assert.Contains("|(5.0, 0.0, 5.0)|", (string)UserPrefs.PlayerRecord["1"]);
     }
 

@@ -32,6 +32,14 @@ public class ScreenTests : PlayTest
         Assert.Equal("Mouse", Quests.TaskObj[0].Name);
         Assert.Equal(1, Quests.EatObj[0].EatNumber);
         Assert.Equal(Constants.StartGems + 1, UserCareerPrefs.Gems);
+
+        // A saved bag quest is written back once when another quest completes.
+        UserPrefs.QuestData += "Attack,1,Bag,False,10,Find a Bag|";
+        UserPrefs.Save();
+        Restart();
+        StartGame(Mode.FreeMode);
+        Use(All("Meat")[0], "Eat");
+        Assert.Equal(new[] { "Mouse", "Bag" }, Quests.TaskObj.Select(q => q.Name));
     }
 
     [Fact]
@@ -92,12 +100,13 @@ public class ScreenTests : PlayTest
         MainMenu pause = OpenPause();
         Assert.Equal((0f, true, true), (Time.timeScale, pause.Evolove.activeSelf, music.mute));
         Assert.Null(Find("InGameHud"));
-        GameObject[] panels = { pause.Evolove, pause.Map, pause.Setting, pause.Info };
+        GameObject[] panels = { pause.Evolove, pause.Map, pause.Setting, pause.Customization, pause.Info, pause.Pride, pause.Store };
         foreach (GameObject panel in panels.Reverse())
         {
             pause.OnButtonPress(panel.name);
             Assert.Equal(new[] { panel }, panels.Where(p => p.activeSelf));
         }
+        Assert.False(Player.transform.FindChild("ColorCamera").gameObject.activeSelf);
         pause.ExitMenu();
         Assert.Equal((1f, false, false), (Time.timeScale, music.mute, pause.gameObject.activeSelf));
         Assert.NotNull(Find("InGameHud"));
