@@ -28,6 +28,15 @@ public class FreeModeTests : GameTest
         }
     }
 
+    /// <summary>Six presses of the HUD power attack: enough to kill a creature in reach.</summary>
+    static void PowerAttacks()
+    {
+        for (int i = 0; i < 6; i++)
+        {
+            Hud.onButtonPress("PowerAttack");
+        }
+    }
+
     static void Eat(GameObject item)
     {
         Engine.Enter(Player, item);
@@ -126,10 +135,7 @@ public class FreeModeTests : GameTest
         StartFree();
         Charactor chicken = Find<Charactor>("Chicken");
         Engine.Enter(Player, chicken.gameObject);
-        for (int i = 0; i < 6; i++)
-        {
-            Hud.onButtonPress("PowerAttack");
-        }
+        PowerAttacks();
         Assert.True(chicken.IsDeath);
         GameObject[] before = Engine.Objects.ToArray();
         Run(3.9f);
@@ -142,10 +148,7 @@ public class FreeModeTests : GameTest
 
         // Hit before it has looked up the level manager, the copy still dies.
         Engine.Enter(Player, fresh);
-        for (int i = 0; i < 6; i++)
-        {
-            Hud.onButtonPress("PowerAttack");
-        }
+        PowerAttacks();
         Assert.True(fresh.GetComponent<Charactor>().IsDeath);
     }
 
@@ -200,10 +203,7 @@ public class FreeModeTests : GameTest
         dog.GetComponent<Controller>().isFemale = true;
         Engine.Enter(Player, dog);
         Assert.False(Button("JoinClan").activeSelf);
-        for (int i = 0; i < 6; i++)
-        {
-            Hud.onButtonPress("PowerAttack");
-        }
+        PowerAttacks();
         Assert.Equal("JoinClan", dog.tag);
         Engine.Exit(Player, dog);
         Engine.Enter(Player, dog);
