@@ -135,9 +135,9 @@ public class Charactor : Animal
 			ishit = true;
 			isAttacked = true;
 			setHealth(getHealth() - damageAmount);
-			// Mode 0 gives 3 to 6 XP per hit, because the int Random.Range leaves out its upper
+			// Free mode gives 3 to 6 XP per hit, because the int Random.Range leaves out its upper
 			// bound.
-			if( ((int)SingletonForScripts<GameManager>.Instance.CurrentModeSelected==0) && !Human)
+			if( (SingletonForScripts<GameManager>.Instance.CurrentModeSelected == GameManager.GameMode.FreeMode) && !Human)
 			{
 				if (levelManager) {
 					levelManager.IncreaseInXp(UnityEngine.Random.Range(3, 7));
@@ -164,7 +164,7 @@ public class Charactor : Animal
 					} else if(!IsDeath){
 						IsDeath = true;
 
-					    if( (int)SingletonForScripts<GameManager>.Instance.CurrentModeSelected==0)
+					    if( SingletonForScripts<GameManager>.Instance.CurrentModeSelected == GameManager.GameMode.FreeMode)
 				        {
 					         if (levelManager) levelManager.IncreaseInXp (Constants.XpKillAnimal);
 							QuestKillDataSend ();

@@ -226,11 +226,11 @@ public class MainMenu : MonoBehaviour
             {
                 return;
             }
-            if ((GameObject.FindWithTag("InGameHud").gameObject).name.Contains("LevelSelection"))
+            if (GameObject.FindWithTag("InGameHud").name.Contains("LevelSelection"))
             {
                 MainMenuButtonPress("ModeSelectionBack");
             }
-            if ((GameObject.FindWithTag("InGameHud").gameObject).name.Contains("PlayerSelection"))
+            if (GameObject.FindWithTag("InGameHud").name.Contains("PlayerSelection"))
             {
                 if (SingletonForScripts<GameManager>.Instance.CurrentModeSelected == GameManager.GameMode.CareerMode)
                 {
