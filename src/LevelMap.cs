@@ -83,8 +83,8 @@ public class LevelMap : MonoBehaviour
 	/// </summary>
 	private void CreateObj()
 	{
-		EatObject[] Objs = FindObjectsOfType<EatObject>();
-		foreach (EatObject child in Objs)
+		EatObject[] eatObjects = FindObjectsOfType<EatObject>();
+		foreach (EatObject child in eatObjects)
 		{
 			if (child.Milk && !child.isEat)
 			{
@@ -152,8 +152,8 @@ public class LevelMap : MonoBehaviour
 				}
 			}
 		}
-		FindObject[] Objs1 = FindObjectsOfType<FindObject>();
-		foreach (FindObject child in Objs1)
+		FindObject[] findObjects = FindObjectsOfType<FindObject>();
+		foreach (FindObject child in findObjects)
 		{
 			if (child.Fish && !child.isFind)
 			{
@@ -174,8 +174,8 @@ public class LevelMap : MonoBehaviour
 		}
 		// Creatures are sorted by substring of the GameObject name, so renaming scene objects
 		// changes which list they join.
-		Charactor[] Objs2 = FindObjectsOfType<Charactor>();
-		foreach (Charactor child in Objs2)
+		Charactor[] charactors = FindObjectsOfType<Charactor>();
+		foreach (Charactor child in charactors)
 		{
 			if (!child.IsDeath)
 			{

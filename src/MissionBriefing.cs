@@ -46,93 +46,93 @@ public class MissionBriefing : MonoBehaviour
         LevelManage = GameObject.FindObjectOfType<LevelSystemManager>();
         // A level type that matches no branch leaves the text empty, and the typewriter then
         // writes nothing.
-        string a = string.Empty;
+        string missionText = string.Empty;
         if (LevelManage.CurrentLevelType == LevelSystemManager.LevelType.EatFish)
         {
             // Single-goal levels test their own count for the singular wording but print
             // TargetCount in the plural text, so both values must agree.
             if (LevelManage.fishCount == 1)
-                a = "Find 1 Pack of Fish in the City";
+                missionText = "Find 1 Pack of Fish in the City";
             else
-                a = "Find " + LevelManage.TargetCount + " Packs of Fish in the City";
+                missionText = "Find " + LevelManage.TargetCount + " Packs of Fish in the City";
         }
         else if (LevelManage.CurrentLevelType == LevelSystemManager.LevelType.EatMeat)
         {
             if (LevelManage.meatCount == 1)
-                a = "Eat from 1 bowl of Meat in the City";
+                missionText = "Eat from 1 bowl of Meat in the City";
             else
-                a = "Eat " + LevelManage.TargetCount + " Bowls of Meat in the City";
+                missionText = "Eat " + LevelManage.TargetCount + " Bowls of Meat in the City";
         }
         else if (LevelManage.CurrentLevelType == LevelSystemManager.LevelType.EatFood)
         {
             if (LevelManage.catFoodCount == 1)
-                a = "Eat from 1 bowl of Cat Food in the City";
+                missionText = "Eat from 1 bowl of Cat Food in the City";
             else
-                a = "Eat " + LevelManage.TargetCount + " Bowls of Cat Food in the City";
+                missionText = "Eat " + LevelManage.TargetCount + " Bowls of Cat Food in the City";
         }
         else if (LevelManage.CurrentLevelType == LevelSystemManager.LevelType.DrinkMilk)
         {
             if (LevelManage.milkCount == 1)
-                a = "Drink milk from 1 Bowl of Milk in the City";
+                missionText = "Drink milk from 1 Bowl of Milk in the City";
             else
-                a = "Drink " + LevelManage.TargetCount + " Bowls of Milk in the City";
+                missionText = "Drink " + LevelManage.TargetCount + " Bowls of Milk in the City";
 
         }
         else if (LevelManage.CurrentLevelType == LevelSystemManager.LevelType.DrinkWater)
         {
             if (LevelManage.waterCount == 1)
-                a = "Drink water from 1 Bowl of Water in the City";
+                missionText = "Drink water from 1 Bowl of Water in the City";
             else
-                a = "Drink " + LevelManage.TargetCount + " Bowls of Water in the City";
+                missionText = "Drink " + LevelManage.TargetCount + " Bowls of Water in the City";
         }
         else if (LevelManage.CurrentLevelType == LevelSystemManager.LevelType.FightStreetCat)
         {
             if (LevelManage.streetCatCount == 1)
-                a = "Fight 1 Street Cat in the City";
+                missionText = "Fight 1 Street Cat in the City";
             else
-                a = "Fight " + LevelManage.TargetCount + " Street Cats in the City";
+                missionText = "Fight " + LevelManage.TargetCount + " Street Cats in the City";
         }
         else if (LevelManage.CurrentLevelType == LevelSystemManager.LevelType.FightpetCat)
         {
             if (LevelManage.petCatCount == 1)
-                a = "Fight 1 Fluffy Cat in the City";
+                missionText = "Fight 1 Fluffy Cat in the City";
             else
-                a = "Fight " + LevelManage.TargetCount + " Fluffy Cats in the City";
+                missionText = "Fight " + LevelManage.TargetCount + " Fluffy Cats in the City";
         }
         else if (LevelManage.CurrentLevelType == LevelSystemManager.LevelType.ChaseMouse)
         {
             if (LevelManage.mouseCount == 1)
-                a = "Chase 1 Mouse in the City";
+                missionText = "Chase 1 Mouse in the City";
             else
-                a = "Chase " + LevelManage.TargetCount + " Mice in the City";
+                missionText = "Chase " + LevelManage.TargetCount + " Mice in the City";
         }
         else if (LevelManage.CurrentLevelType == LevelSystemManager.LevelType.ChaseChicken)
         {
             if (LevelManage.chikenCount == 1)
-                a = "Chase 1 Chicken in the City";
+                missionText = "Chase 1 Chicken in the City";
             else
-                a = "Chase " + LevelManage.TargetCount + " Chickens in the City";
+                missionText = "Chase " + LevelManage.TargetCount + " Chickens in the City";
         }
         else if (LevelManage.CurrentLevelType == LevelSystemManager.LevelType.ChaseSquirrel)
         {
             if (LevelManage.squirrelCount == 1)
-                a = "Chase 1 Squirrel in the City";
+                missionText = "Chase 1 Squirrel in the City";
             else
-                a = "Chase " + LevelManage.TargetCount + " Squirrels in the City";
+                missionText = "Chase " + LevelManage.TargetCount + " Squirrels in the City";
         }
         else if (LevelManage.CurrentLevelType == LevelSystemManager.LevelType.ChaseRabbit)
         {
             if (LevelManage.rabbitCount == 1)
-                a = "Chase 1 Rabbit in the City";
+                missionText = "Chase 1 Rabbit in the City";
             else
-                a = "Chase " + LevelManage.TargetCount + " Rabbits in the City";
+                missionText = "Chase " + LevelManage.TargetCount + " Rabbits in the City";
         }
         else if (LevelManage.CurrentLevelType == LevelSystemManager.LevelType.Fightkitten)
         {
             if (LevelManage.kittenCount == 1)
-                a = "Fight 1 kitten in the City";
+                missionText = "Fight 1 kitten in the City";
             else
-                a = "Fight " + LevelManage.TargetCount + " Kittens in the City";
+                missionText = "Fight " + LevelManage.TargetCount + " Kittens in the City";
         }
         else if (LevelManage.CurrentLevelType == LevelSystemManager.LevelType.chaseMouseAndDrinkMilk)
         {
@@ -140,60 +140,60 @@ public class MissionBriefing : MonoBehaviour
             // each half. For example, milk 3 and mouse 1 gives "Drink 3 Milk Bowls and chase 1
             // Mouse".
             if (LevelManage.milkCount == 1 && LevelManage.mouseCount == 1)
-                a = "Drink milk from 1 Bowl of Milk and chase 1 Mouse in the City";
+                missionText = "Drink milk from 1 Bowl of Milk and chase 1 Mouse in the City";
             else if (LevelManage.milkCount != 1 && LevelManage.mouseCount != 1)
-                a = "Drink " + LevelManage.milkCount + " Milk Bowls and chase " + LevelManage.mouseCount + " Mice in the City";
+                missionText = "Drink " + LevelManage.milkCount + " Milk Bowls and chase " + LevelManage.mouseCount + " Mice in the City";
             else if (LevelManage.milkCount != 1 && LevelManage.mouseCount == 1)
-                a = "Drink " + LevelManage.milkCount + " Milk Bowls and chase " + "1 Mouse in the City";
+                missionText = "Drink " + LevelManage.milkCount + " Milk Bowls and chase " + "1 Mouse in the City";
             else
-                a = "Drink 1 Milk Bowl and chase " + LevelManage.mouseCount + " Mice in the City";
+                missionText = "Drink 1 Milk Bowl and chase " + LevelManage.mouseCount + " Mice in the City";
 
         }
         else if (LevelManage.CurrentLevelType == LevelSystemManager.LevelType.ChaseRabbitAndDrinkWater)
         {
             if (LevelManage.waterCount == 1 && LevelManage.rabbitCount == 1)
-                a = "Drink water from 1 Bowl of water and chase 1 Rabbit in the City";
+                missionText = "Drink water from 1 Bowl of water and chase 1 Rabbit in the City";
             else if (LevelManage.waterCount != 1 && LevelManage.rabbitCount != 1)
-                a = "Drink " + LevelManage.waterCount + " Water Bowls and chase " + LevelManage.rabbitCount + " Rabbits in the City";
+                missionText = "Drink " + LevelManage.waterCount + " Water Bowls and chase " + LevelManage.rabbitCount + " Rabbits in the City";
             else if (LevelManage.waterCount != 1 && LevelManage.rabbitCount == 1)
-                a = "Drink " + LevelManage.waterCount + " Water Bowls and chase " + "1 Rabbit in the City";
+                missionText = "Drink " + LevelManage.waterCount + " Water Bowls and chase " + "1 Rabbit in the City";
             else
-                a = "Drink 1 Water Bowl and chase " + LevelManage.rabbitCount + " Rabbits in the City";
+                missionText = "Drink 1 Water Bowl and chase " + LevelManage.rabbitCount + " Rabbits in the City";
         }
         else if (LevelManage.CurrentLevelType == LevelSystemManager.LevelType.FightStreetCatEatMeat)
         {
             if (LevelManage.streetCatCount == 1 && LevelManage.meatCount == 1)
-                a = "Fight 1 Street Cat and Eat 1 bowl of Meat in the City";
+                missionText = "Fight 1 Street Cat and Eat 1 bowl of Meat in the City";
             else if (LevelManage.streetCatCount != 1 && LevelManage.meatCount != 1)
-                a = "Fight " + LevelManage.streetCatCount + " Street Cats and Eat " + LevelManage.meatCount + " Bowls of Meat in the City";
+                missionText = "Fight " + LevelManage.streetCatCount + " Street Cats and Eat " + LevelManage.meatCount + " Bowls of Meat in the City";
             else if (LevelManage.streetCatCount != 1 && LevelManage.meatCount == 1)
-                a = "Fight " + LevelManage.streetCatCount + " Street Cats and Eat 1 Bowl of Meat in the City";
+                missionText = "Fight " + LevelManage.streetCatCount + " Street Cats and Eat 1 Bowl of Meat in the City";
             else
-                a = "Fight 1 Street Cat and Eat " + LevelManage.meatCount + " Bowls of Meat in the City";
+                missionText = "Fight 1 Street Cat and Eat " + LevelManage.meatCount + " Bowls of Meat in the City";
         }
         else if (LevelManage.CurrentLevelType == LevelSystemManager.LevelType.FightpetCatEatFish)
         {
             if (LevelManage.petCatCount == 1 && LevelManage.fishCount == 1)
-                a = "Fight 1 Fluffy Cat and Find 1 Fish Pack in the City";
+                missionText = "Fight 1 Fluffy Cat and Find 1 Fish Pack in the City";
             else if (LevelManage.petCatCount != 1 && LevelManage.fishCount != 1)
-                a = "Fight " + LevelManage.petCatCount + " Fluffy Cats and Find " + LevelManage.fishCount + " Fish Packs in the City";
+                missionText = "Fight " + LevelManage.petCatCount + " Fluffy Cats and Find " + LevelManage.fishCount + " Fish Packs in the City";
             else if (LevelManage.petCatCount != 1 && LevelManage.fishCount == 1)
-                a = "Fight " + LevelManage.petCatCount + " Fluffy Cats and Find 1 Fish Pack in the City";
+                missionText = "Fight " + LevelManage.petCatCount + " Fluffy Cats and Find 1 Fish Pack in the City";
             else
-                a = "Fight 1 Fluffy Cat and Find " + LevelManage.fishCount + " Fish Packs in the City";
+                missionText = "Fight 1 Fluffy Cat and Find " + LevelManage.fishCount + " Fish Packs in the City";
         }
         else if (LevelManage.CurrentLevelType == LevelSystemManager.LevelType.EatMeatDrinkWater)
         {
             if (LevelManage.waterCount == 1 && LevelManage.meatCount == 1)
-                a = "Drink from 1 Bowl of Water and Eat from 1 Bowl of Meat in the City";
+                missionText = "Drink from 1 Bowl of Water and Eat from 1 Bowl of Meat in the City";
             else if (LevelManage.waterCount != 1 && LevelManage.meatCount != 1)
-                a = "Drink " + LevelManage.waterCount + " Water Bowls and Eat " + LevelManage.meatCount + " Bowls of Meat in the City";
+                missionText = "Drink " + LevelManage.waterCount + " Water Bowls and Eat " + LevelManage.meatCount + " Bowls of Meat in the City";
             else if (LevelManage.waterCount != 1 && LevelManage.meatCount == 1)
-                a = "Drink " + LevelManage.waterCount + " Water Bowls and Eat 1 Bowl of Meat in the City";
+                missionText = "Drink " + LevelManage.waterCount + " Water Bowls and Eat 1 Bowl of Meat in the City";
             else
-                a = "Drink 1 Water Bowls and Eat " + LevelManage.meatCount + " Bowls of Meat in the City";
+                missionText = "Drink 1 Water Bowls and Eat " + LevelManage.meatCount + " Bowls of Meat in the City";
         }
-        StartCoroutine(TypeWriter(a));
+        StartCoroutine(TypeWriter(missionText));
     }
     #endregion
     #region Text Writer
