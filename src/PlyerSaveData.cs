@@ -211,7 +211,6 @@ public class PlyerSaveData : MonoBehaviour
     public void LoadRecord()
     {
         UserPrefs.Load();
-        PlayerRecord = new Hashtable();
         PlayerRecord = UserPrefs.PlayerRecord;
 
         // Only keys "1" to "3" are read, so at most the player and two partners are restored.
